@@ -1,0 +1,6 @@
+public class AldeniaUserInfo
+{
+	public AldeniaUserInfo()
+	{
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class Log
+{
+	public Log()
+	{
+	}
+
+	public static void e(string message)
+	{
+		Debug.LogError(message);
+	}
+}
