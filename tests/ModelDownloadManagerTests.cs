@@ -78,17 +78,17 @@ public class ModelDownloadManagerTests : IDisposable
 
 	private class Receiver : MonoBehaviour
 	{
-		// Instantiate copies the receiver, and the copy shares this list.
-		public List<string> calls = new List<string>();
+		// Static, since the messages reach the copy that Instantiate makes, not this receiver.
+		public static List<string> calls = new List<string>();
 
 		private void SetColor(string color)
 		{
-			this.calls.Add(string.Concat("SetColor ", color));
+			Receiver.calls.Add(string.Concat("SetColor ", color));
 		}
 
 		private void Show()
 		{
-			this.calls.Add("Show");
+			Receiver.calls.Add("Show");
 		}
 	}
 
@@ -96,12 +96,12 @@ public class ModelDownloadManagerTests : IDisposable
 	public void LoadModel_PutsTheLocalModelInTheShellAndSendsItTheMessages()
 	{
 		ModelDownloadManager manager = this.Init("local");
-		Receiver receiver = ((GameObject)Resources.Load("Shell", typeof(GameObject))).AddComponent<Receiver>();
+		((GameObject)Resources.Load("Shell", typeof(GameObject))).AddComponent<Receiver>();
 		Dictionary<string, object> messages = new Dictionary<string, object> { { "SetColor", "red" }, { "Show", null }, { "Missing", 1 } };
 		ModelResult result = manager.LoadModel(1, messages);
 		Assert.True(result.is3DModel);
 		Assert.Equal("localModel", result.prefab.transform.GetChild(0).name);
-		Assert.Equal(new List<string> { "SetColor red", "Show" }, receiver.calls);
+		Assert.Equal(new List<string> { "SetColor red", "Show" }, Receiver.calls);
 	}
 
 	[Fact]
