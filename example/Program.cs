@@ -14,6 +14,7 @@ public class Program
 		List<int> ids = args.Skip(3).Select(int.Parse).ToList();
 		ModelDownloadManager manager = ModelDownloadManager.GetInstance(args[0]);
 		manager.Init(args[1], "Models", "Shell", "Default", "Spine", int.Parse(args[2]), ids);
+		MonoBehaviour.RunFrames();
 		SkeletonAnimation anim = new GameObject().AddComponent<SkeletonAnimation>();
 		foreach (int id in ids)
 		{
@@ -24,6 +25,7 @@ public class Program
 				{
 					Console.WriteLine("{0}: download of {1} gave {2}", id, manager.GetDownloadUrl(id), found);
 				});
+				MonoBehaviour.RunFrames();
 				Program.Print(id, manager.LoadModel(id, anim), anim);
 			}
 		}

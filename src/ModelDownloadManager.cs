@@ -59,8 +59,7 @@ public class ModelDownloadManager : MonoBehaviour
 	{
 		try
 		{
-			// Stopping by name only affects coroutines started by name; Download is started with
-			// an IEnumerator.
+			// Download is started by name, so stopping it by name stops every running download.
 			base.StopCoroutine("Download");
 			if (this.downLink != null)
 			{
@@ -78,24 +77,26 @@ public class ModelDownloadManager : MonoBehaviour
 		int version = this.GetModelVersion(itemId);
 		// The URL uses _VERSION, but the cache version is the per-item stored value, which
 		// defaults to 1.
-		this.downLink = WWW.LoadFromCacheOrDownload(this.GetDownloadUrl(itemId), version);
-		yield return this.downLink;
+		WWW wWW = WWW.LoadFromCacheOrDownload(this.GetDownloadUrl(itemId), version);
+		this.downLink = wWW;
+		yield return wWW;
 		try
 		{
-			if (this.downLink != null && string.IsNullOrEmpty(this.downLink.error))
+			if (wWW != null && string.IsNullOrEmpty(wWW.error))
 			{
 				// A failed LoadAsset stores null, and Has3DModel then reports false.
-				this.models[itemId] = (this.downLink.assetBundle.LoadAsset(this.GetModelName(itemId), typeof(GameObject)) as GameObject);
+				this.models[itemId] = (wWW.assetBundle.LoadAsset(this.GetModelName(itemId), typeof(GameObject)) as GameObject);
+				wWW.assetBundle.Unload(false);
 				Resources.UnloadUnusedAssets();
 			}
 		}
 		catch
 		{
-			// An exception while loading is ignored; the stored version is only rewritten when
-			// there is a connection.
+			// An exception while loading is ignored; only when there is a connection is the stored
+			// version raised, so that the next download skips the bad cached bundle.
 			if (PaymentManager.instance.paymentSdk.isHaveInternet)
 			{
-				this.SetModelVersion(itemId, version);
+				this.SetModelVersion(itemId, version + 1);
 			}
 		}
 		finally
@@ -105,6 +106,7 @@ public class ModelDownloadManager : MonoBehaviour
 				// Always runs, so the caller hears about failures as well as successes.
 				this.OnDownResult(this.Has3DModel(itemId));
 			}
+			wWW.Dispose();
 			this.downLink = null;
 		}
 	}
@@ -190,7 +192,9 @@ public class ModelDownloadManager : MonoBehaviour
 					if (string.IsNullOrEmpty(wWW.error))
 					{
 						this.models[current] = (wWW.assetBundle.LoadAsset(this.GetModelName(current), typeof(GameObject)) as GameObject);
+						wWW.assetBundle.Unload(false);
 					}
+					wWW.Dispose();
 				}
 			}
 		}
@@ -323,9 +327,8 @@ public class ModelDownloadManager : MonoBehaviour
 	public WWW DownloadModel(int itemId, CallBack_Void_B downResult)
 	{
 		this.OnDownResult = downResult;
-		base.StartCoroutine(this.Download(itemId));
-		// Usually still null here, because the coroutine only assigns downLink after
-		// GetModelVersion runs in its first step.
+		base.StartCoroutine("Download", itemId);
+		// The coroutine's first step, which runs before StartCoroutine returns, assigns downLink.
 		return this.downLink;
 	}
 }

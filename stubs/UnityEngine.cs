@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine), which can't be had here: only the members the game's
-// scripts call, doing the engine's part plainly. There is no frame loop and no scene; assets are
-// blank placeholder files under Resources/ of the current directory, and a bundle is a text file
-// that lists its asset names.
+// scripts call, doing the engine's part plainly. There is no scene, and the host drives the frames;
+// assets are blank placeholder files under Resources/ of the current directory, and a bundle is a
+// text file that lists its asset names.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -219,18 +219,51 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Component
 	{
+		// Routines waiting for a later frame, each with its behaviour and the name it was started by.
+		private static List<(MonoBehaviour owner, string name, IEnumerator routine)> waiting = new List<(MonoBehaviour owner, string name, IEnumerator routine)>();
+
 		public void StartCoroutine(IEnumerator routine)
 		{
-			// No frame loop: the routine runs to its end now, and everything it waits on is done
-			// when made.
-			while (routine.MoveNext())
+			this.Begin(null, routine);
+		}
+
+		public void StartCoroutine(string methodName, object value)
+		{
+			MethodInfo method = this.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			this.Begin(methodName, (IEnumerator)method.Invoke(this, new object[] { value }));
+		}
+
+		private void Begin(string name, IEnumerator routine)
+		{
+			// As in the engine, the routine runs to its first yield now, and goes on from RunFrames.
+			if (routine.MoveNext())
 			{
+				MonoBehaviour.waiting.Add((this, name, routine));
 			}
 		}
 
 		public void StopCoroutine(string methodName)
 		{
-			// Only routines started by name can be stopped by name, and none are started that way.
+			// Only routines started by name can be stopped by name.
+			MonoBehaviour.waiting.RemoveAll(w => object.ReferenceEquals(w.owner, this) && w.name == methodName);
+		}
+
+		/// <summary>
+		/// The engine's frame loop, which the host drives: each frame resumes every waiting routine
+		/// once, since all they wait on is done when made, until none waits.
+		/// </summary>
+		public static void RunFrames()
+		{
+			while (MonoBehaviour.waiting.Count > 0)
+			{
+				foreach ((MonoBehaviour owner, string name, IEnumerator routine) entry in MonoBehaviour.waiting.ToList())
+				{
+					if (MonoBehaviour.waiting.Remove(entry) && entry.routine.MoveNext())
+					{
+						MonoBehaviour.waiting.Add(entry);
+					}
+				}
+			}
 		}
 	}
 
@@ -350,6 +383,12 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		private string[] assetNames;
+
+		public void Unload(bool unloadAllLoadedObjects)
+		{
+			// Only Unload(false) is called: the assets loaded from the bundle stay, and the bundle goes.
+			this.destroyed = true;
+		}
 
 		internal static AssetBundle FromBytes(byte[] bytes)
 		{

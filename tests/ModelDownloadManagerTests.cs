@@ -44,6 +44,7 @@ public class ModelDownloadManagerTests : IDisposable
 		this.Write(string.Concat("Resources/Spine/", tag, "_3_SkeletonData.SkeletonDataAsset"), "");
 		ModelDownloadManager manager = ModelDownloadManager.GetInstance(tag);
 		manager.Init(string.Concat("file://", this.folder, "/bundles"), "Models", "Shell", "Default", "Spine", 2, new List<int> { 1, 3, 7, 9 });
+		MonoBehaviour.RunFrames();
 		return manager;
 	}
 
@@ -54,6 +55,7 @@ public class ModelDownloadManagerTests : IDisposable
 		{
 			answer = found;
 		});
+		MonoBehaviour.RunFrames();
 		return answer;
 	}
 
@@ -119,12 +121,14 @@ public class ModelDownloadManagerTests : IDisposable
 	}
 
 	[Fact]
-	public void DownloadModel_LoadsTheModelFromABundleThatListsIt()
+	public void DownloadModel_LoadsEachOfTwoOverlappingDownloadsFromItsBundle()
 	{
 		this.Write("bundles/down_7_2.unity3d", "down_7\n");
+		this.Write("bundles/down_9_2.unity3d", "down_9\n");
 		ModelDownloadManager manager = this.Init("down");
+		manager.DownloadModel(9, null);
 		Assert.True(this.Download(manager, 7));
-		Assert.True(manager.LoadModel(7).is3DModel);
+		Assert.True(manager.LoadModel(7).is3DModel && manager.Has3DModel(9));
 	}
 
 	[Fact]
