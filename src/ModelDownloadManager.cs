@@ -77,16 +77,16 @@ public class ModelDownloadManager : MonoBehaviour
 		int version = this.GetModelVersion(itemId);
 		// The URL uses _VERSION, but the cache version is the per-item stored value, which
 		// defaults to 1.
-		WWW wWW = WWW.LoadFromCacheOrDownload(this.GetDownloadUrl(itemId), version);
-		this.downLink = wWW;
-		yield return wWW;
+		WWW www = WWW.LoadFromCacheOrDownload(this.GetDownloadUrl(itemId), version);
+		this.downLink = www;
+		yield return www;
 		try
 		{
-			if (wWW != null && string.IsNullOrEmpty(wWW.error))
+			if (www != null && string.IsNullOrEmpty(www.error))
 			{
 				// A failed LoadAsset stores null, and Has3DModel then reports false.
-				this.models[itemId] = (wWW.assetBundle.LoadAsset(this.GetModelName(itemId), typeof(GameObject)) as GameObject);
-				wWW.assetBundle.Unload(false);
+				this.models[itemId] = (www.assetBundle.LoadAsset(this.GetModelName(itemId), typeof(GameObject)) as GameObject);
+				www.assetBundle.Unload(false);
 				Resources.UnloadUnusedAssets();
 			}
 		}
@@ -106,7 +106,7 @@ public class ModelDownloadManager : MonoBehaviour
 				// Always runs, so the caller hears about failures as well as successes.
 				this.OnDownResult(this.Has3DModel(itemId));
 			}
-			wWW.Dispose();
+			www.Dispose();
 			this.downLink = null;
 		}
 	}
@@ -139,11 +139,11 @@ public class ModelDownloadManager : MonoBehaviour
 				return modelDownloadManager;
 			}
 		}
-		GameObject gameObject = new GameObject();
-		modelDownloadManager = gameObject.AddComponent<ModelDownloadManager>();
-		gameObject.name = string.Concat("ModelDownloadManager_", tag);
+		GameObject managerObject = new GameObject();
+		modelDownloadManager = managerObject.AddComponent<ModelDownloadManager>();
+		managerObject.name = string.Concat("ModelDownloadManager_", tag);
 		// Stops the manager, and its model cache, from being destroyed on scene change.
-		UnityEngine.Object.DontDestroyOnLoad(gameObject);
+		UnityEngine.Object.DontDestroyOnLoad(managerObject);
 		modelDownloadManager._TAG = tag;
 		ModelDownloadManager.managers[tag] = modelDownloadManager;
 		return modelDownloadManager;
@@ -172,29 +172,29 @@ public class ModelDownloadManager : MonoBehaviour
 
 	private IEnumerator InitModel()
 	{
-		foreach (int current in this.modelIds)
+		foreach (int itemId in this.modelIds)
 		{
-			GameObject gameObject = Resources.Load(string.Concat(new object[] { this._LOCAL_MODEL_PATH, this._TAG, "_", current }), typeof(GameObject)) as GameObject;
-			if (gameObject != null)
+			GameObject model = Resources.Load(string.Concat(new object[] { this._LOCAL_MODEL_PATH, this._TAG, "_", itemId }), typeof(GameObject)) as GameObject;
+			if (model != null)
 			{
-				this.models[current] = gameObject;
+				this.models[itemId] = model;
 			}
 			else
 			{
-				string str = this.GetDownloadUrl(current);
-				int modelVersion = this.GetModelVersion(current);
+				string url = this.GetDownloadUrl(itemId);
+				int modelVersion = this.GetModelVersion(itemId);
 				// Only already-cached bundles are loaded here, so Init never starts a network
 				// download.
-				if (Caching.IsVersionCached(str, modelVersion))
+				if (Caching.IsVersionCached(url, modelVersion))
 				{
-					WWW wWW = WWW.LoadFromCacheOrDownload(str, modelVersion);
-					yield return wWW;
-					if (string.IsNullOrEmpty(wWW.error))
+					WWW www = WWW.LoadFromCacheOrDownload(url, modelVersion);
+					yield return www;
+					if (string.IsNullOrEmpty(www.error))
 					{
-						this.models[current] = (wWW.assetBundle.LoadAsset(this.GetModelName(current), typeof(GameObject)) as GameObject);
-						wWW.assetBundle.Unload(false);
+						this.models[itemId] = (www.assetBundle.LoadAsset(this.GetModelName(itemId), typeof(GameObject)) as GameObject);
+						www.assetBundle.Unload(false);
 					}
-					wWW.Dispose();
+					www.Dispose();
 				}
 			}
 		}
@@ -224,14 +224,14 @@ public class ModelDownloadManager : MonoBehaviour
 			modelResult.is3DModel = true;
 			modelResult.isSpineAni = false;
 			// Needs Init to have loaded the shell prefab; Instantiate fails if it is null.
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.prefabInstance);
-			GameObject gameObject1 = UnityEngine.Object.Instantiate<GameObject>(this.models[itemId]);
-			gameObject1.transform.parent = gameObject.transform;
-			gameObject1.name = string.Concat(this._TAG, "Model");
+			GameObject shell = UnityEngine.Object.Instantiate<GameObject>(this.prefabInstance);
+			GameObject model = UnityEngine.Object.Instantiate<GameObject>(this.models[itemId]);
+			model.transform.parent = shell.transform;
+			model.name = string.Concat(this._TAG, "Model");
 			// Vector3.zero scaled by anything is still zero, so the model sits at the shell's
 			// origin.
-			gameObject1.transform.localPosition = Vector3.zero * 0.8f;
-			modelResult.prefab = gameObject;
+			model.transform.localPosition = Vector3.zero * 0.8f;
+			modelResult.prefab = shell;
 			if (messages != null)
 			{
 				foreach (KeyValuePair<string, object> message in messages)
@@ -240,11 +240,11 @@ public class ModelDownloadManager : MonoBehaviour
 					{
 						// Each message goes to the shell. A missing receiver is ignored, and a
 						// null value sends the message with no argument.
-						gameObject.SendMessage(message.Key, message.Value, SendMessageOptions.DontRequireReceiver);
+						shell.SendMessage(message.Key, message.Value, SendMessageOptions.DontRequireReceiver);
 					}
 					else
 					{
-						gameObject.SendMessage(message.Key, SendMessageOptions.DontRequireReceiver);
+						shell.SendMessage(message.Key, SendMessageOptions.DontRequireReceiver);
 					}
 				}
 			}
@@ -252,7 +252,7 @@ public class ModelDownloadManager : MonoBehaviour
 		else
 		{
 			modelResult.is3DModel = false;
-			GameObject gameObject2 = null;
+			GameObject figure = null;
 			if (anim != null)
 			{
 				if (!this.spineAssets.ContainsKey(itemId))
@@ -268,24 +268,24 @@ public class ModelDownloadManager : MonoBehaviour
 					modelResult.isSpineAni = true;
 					anim.skeletonDataAsset = this.spineAssets[itemId];
 					anim.Reset();
-					gameObject2 = anim.gameObject;
+					figure = anim.gameObject;
 				}
 			}
-			if (gameObject2 == null)
+			if (figure == null)
 			{
 				modelResult.isSpineAni = false;
 				// Last fallback: the default figure, used when there is no animation or no Spine
 				// data.
-				gameObject2 = UnityEngine.Object.Instantiate<GameObject>(Resources.Load(this._DEFAULT_MODEL_PATH, typeof(GameObject)) as GameObject);
+				figure = UnityEngine.Object.Instantiate<GameObject>(Resources.Load(this._DEFAULT_MODEL_PATH, typeof(GameObject)) as GameObject);
 			}
-			modelResult.default2DModel = gameObject2;
+			modelResult.default2DModel = figure;
 		}
 		return modelResult;
 	}
 
-	public void Init(string serverUrL, string localModelPath, string prefabPath, string defaultModelPath, string spineAssetPath, int version, List<int> modelIds)
+	public void Init(string serverUrl, string localModelPath, string prefabPath, string defaultModelPath, string spineAssetPath, int version, List<int> modelIds)
 	{
-		this._SERVER_URL = serverUrL;
+		this._SERVER_URL = serverUrl;
 		this._LOCAL_MODEL_PATH = localModelPath;
 		this._PREFAB_PATH = prefabPath;
 		this._DEFAULT_MODEL_PATH = defaultModelPath;
