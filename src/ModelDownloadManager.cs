@@ -85,7 +85,7 @@ public class ModelDownloadManager : MonoBehaviour
 			if (www != null && string.IsNullOrEmpty(www.error))
 			{
 				// A failed LoadAsset stores null, and Has3DModel then reports false.
-				this.models[itemId] = (www.assetBundle.LoadAsset(this.GetModelName(itemId), typeof(GameObject)) as GameObject);
+				this.models[itemId] = www.assetBundle.LoadAsset(this.GetModelName(itemId), typeof(GameObject)) as GameObject;
 				www.assetBundle.Unload(false);
 				Resources.UnloadUnusedAssets();
 			}
@@ -114,7 +114,7 @@ public class ModelDownloadManager : MonoBehaviour
 	public string GetDownloadModelName(int itemId)
 	{
 		// With tag "hat", item 7 and version 2 this gives "hat_7_2".
-		return string.Concat(new object[] { this._TAG, "_", itemId, "_", this._VERSION });
+		return string.Concat(this._TAG, "_", itemId, "_", this._VERSION);
 	}
 
 	public string GetDownloadUrl(int itemId)
@@ -174,7 +174,7 @@ public class ModelDownloadManager : MonoBehaviour
 	{
 		foreach (int itemId in this.modelIds)
 		{
-			GameObject model = Resources.Load(string.Concat(new object[] { this._LOCAL_MODEL_PATH, this._TAG, "_", itemId }), typeof(GameObject)) as GameObject;
+			GameObject model = Resources.Load(string.Concat(this._LOCAL_MODEL_PATH, this._TAG, "_", itemId), typeof(GameObject)) as GameObject;
 			if (model != null)
 			{
 				this.models[itemId] = model;
@@ -191,7 +191,7 @@ public class ModelDownloadManager : MonoBehaviour
 					yield return www;
 					if (string.IsNullOrEmpty(www.error))
 					{
-						this.models[itemId] = (www.assetBundle.LoadAsset(this.GetModelName(itemId), typeof(GameObject)) as GameObject);
+						this.models[itemId] = www.assetBundle.LoadAsset(this.GetModelName(itemId), typeof(GameObject)) as GameObject;
 						www.assetBundle.Unload(false);
 					}
 					www.Dispose();
@@ -257,8 +257,7 @@ public class ModelDownloadManager : MonoBehaviour
 			{
 				if (!this.spineAssets.ContainsKey(itemId))
 				{
-					SkeletonDataAsset skeletonDataAsset = null;
-					skeletonDataAsset = Resources.Load(string.Concat(new object[] { this._SPINE_ASSET_PATH, this._TAG, "_", itemId, "_SkeletonData" })) as SkeletonDataAsset;
+					SkeletonDataAsset skeletonDataAsset = Resources.Load(string.Concat(this._SPINE_ASSET_PATH, this._TAG, "_", itemId, "_SkeletonData")) as SkeletonDataAsset;
 					// A null result is also stored, so a missing Spine asset is not looked up
 					// again.
 					this.spineAssets[itemId] = skeletonDataAsset;
@@ -294,18 +293,15 @@ public class ModelDownloadManager : MonoBehaviour
 		// The paths are joined by plain concatenation, so each one needs a trailing slash.
 		if (!this._LOCAL_MODEL_PATH.EndsWith("/"))
 		{
-			string str = this._LOCAL_MODEL_PATH;
-			this._LOCAL_MODEL_PATH = string.Concat(str, "/");
+			this._LOCAL_MODEL_PATH = string.Concat(this._LOCAL_MODEL_PATH, "/");
 		}
 		if (!this._SERVER_URL.EndsWith("/"))
 		{
-			string str1 = this._SERVER_URL;
-			this._SERVER_URL = string.Concat(str1, "/");
+			this._SERVER_URL = string.Concat(this._SERVER_URL, "/");
 		}
 		if (!this._SPINE_ASSET_PATH.EndsWith("/"))
 		{
-			string str2 = this._SPINE_ASSET_PATH;
-			this._SPINE_ASSET_PATH = string.Concat(str2, "/");
+			this._SPINE_ASSET_PATH = string.Concat(this._SPINE_ASSET_PATH, "/");
 		}
 		this.prefabInstance = Resources.Load(prefabPath, typeof(GameObject)) as GameObject;
 		if (this.prefabInstance == null)
