@@ -12,7 +12,7 @@ public class OnMailCountChangeEvent : GameEvent
 	/// <summary>
 	/// The base tag must match EVT_TAG so listeners receive the event.
 	/// </summary>
-	public OnMailCountChangeEvent(int count) : base("OnMailCountChangeEvent")
+	public OnMailCountChangeEvent(int count) : base(OnMailCountChangeEvent.EVT_TAG)
 	{
 		this.curCount = count;
 	}
